@@ -629,7 +629,7 @@ oldLevelState = "moving";
 		string prefName2 = "HScoreName";
 		string prefName3 = "PlayerName";
 		string currPlayer = PlayerPrefs.GetString(prefName3);
-		int tempScore = PlayerPrefs.GetInt("last_score");
+		int tempScore = PlayerPrefs.GetInt("temp_score");
 		
 		// Insertion into five slots, HScore0–4 with names in HScoreName0–4. A higher score takes
 		// the slot, and the displaced entry carries on down. A tie does not displace. An empty
