@@ -271,8 +271,8 @@ public static class Scenes
 
     /// <summary>A brick set: a column under the ball's launch point. The ball, launched straight
     /// down, only ever goes up and down that column in the plain physics here, so set 0 is cleared
-    /// with no input, while set 1 adds a brick orbiting the column that it never meets: there the
-    /// rally goes on until the paddle misses. Set 2 adds a brick sliding up and down the column.</summary>
+    /// with no input, while set 1 adds a brick orbiting the column and one sliding beside it, which
+    /// it never meets: there the rally goes on until the paddle misses.</summary>
     static GameObject Bricks(int index, Transform prefabs)
     {
         GameObject set = Empty("Bricks" + index, prefabs, Vector3.zero);
@@ -286,10 +286,7 @@ public static class Scenes
             BrickRotate orbit = Brick(set.transform, V(3, 8, 0)).AddComponent<BrickRotate>();
             orbit.center = Empty("Center", set.transform, V(0, 8, 0)).transform;
             orbit.radius = 3;
-        }
-        if (index == 2)
-        {
-            Brick(set.transform, V(0, 8, 0)).AddComponent<BrickSlide>().axis = "y";
+            Brick(set.transform, V(-3.5f, 3, 3)).AddComponent<BrickSlide>();
         }
         return set;
     }

@@ -74,9 +74,9 @@ public class GameController : MonoBehaviour
         last_round = PlayerPrefs.GetInt("last_round");
         last_score = PlayerPrefs.GetInt("last_score");
 
-        // temp_score holds this session's running score. NextLevelLoadStep2 copies it into
-        // last_score when a level is cleared.
-        PlayerPrefs.SetInt("temp_score", 0);
+        // temp_score holds the running score, from the saved one on. NextLevelLoadStep2 copies it
+        // into last_score when a level is cleared.
+        PlayerPrefs.SetInt("temp_score", last_score);
         score_counter(last_score);
         round_counter(last_round);
         level_counter(last_level);
