@@ -28,8 +28,9 @@ public static class Program
     {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string name = line.Substring(w[0].Length).Trim();
-        GameObject target = Engine.objects.OrderBy(g => !g.activeInHierarchy).FirstOrDefault(g => g.name == name);
-        if (target == null && (w[0] == "clickon" || w[0] == "look" || w[0] == "show"))
+        bool aims = w[0] == "clickon" || w[0] == "look";
+        GameObject target = Engine.objects.OrderBy(g => !g.activeInHierarchy).FirstOrDefault(g => g.name == name && (!aims || g.activeInHierarchy));
+        if (target == null && (aims || w[0] == "show"))
         {
             Console.WriteLine("no object named " + name);
             return;
@@ -63,6 +64,8 @@ public static class Program
         }
     }
 
+    static string OneLine(string text) => text.Replace("\n", "\\n");
+
     static void Show(GameObject g)
     {
         Renderer r = g.GetComponent<Renderer>();
@@ -70,7 +73,7 @@ public static class Program
         Console.WriteLine("[show] " + g.name + ": active " + g.activeInHierarchy + ", position " + g.transform.position
             + ", rotation " + g.transform.rotation.eulerAngles + ", scale " + g.transform.localScale
             + (r == null ? "" : ", renderer " + (r.enabled ? "on" : "off") + ", colour " + r.sharedMaterial?.color)
-            + (t == null ? "" : ", text \"" + t.text.Replace("\n", "\\n") + "\""));
+            + (t == null ? "" : ", text \"" + OneLine(t.text) + "\""));
     }
 
     static void Texts()
@@ -79,12 +82,12 @@ public static class Program
         {
             if (t != null && t.GetComponent<Renderer>().enabled)
             {
-                Console.WriteLine("[text] " + t.name + ": \"" + t.text.Replace("\n", "\\n") + "\"");
+                Console.WriteLine("[text] " + t.name + ": \"" + OneLine(t.text) + "\"");
             }
         }
         foreach (string s in GUI.texts)
         {
-            Console.WriteLine("[gui] " + s.Replace("\n", "\\n"));
+            Console.WriteLine("[gui] " + OneLine(s));
         }
     }
 }

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public class Collider : Component
     {
@@ -50,14 +50,8 @@ namespace UnityEngine
             }
         }
 
-        Vector3 Change(Vector3 f, ForceMode mode)
-        {
-            if (mode == ForceMode.Force || mode == ForceMode.Impulse)
-            {
-                f = f / mass;
-            }
-            return mode == ForceMode.Force || mode == ForceMode.Acceleration ? f * Time.fixedDeltaTime : f;
-        }
+        /// <summary>A force acts over one physics step; an impulse at once.</summary>
+        Vector3 Change(Vector3 f, ForceMode mode) => f / mass * (mode == ForceMode.Force ? Time.fixedDeltaTime : 1f);
     }
 
     public struct ContactPoint

@@ -16,7 +16,7 @@ namespace UnityEngine
         public static float realtimeSinceStartup => Engine.frameCount / 60f;
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
