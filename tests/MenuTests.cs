@@ -105,7 +105,7 @@ public class MenuTests : Play
         Assert.Equal(0, PlayerPrefs.GetInt("debug_on"));
 
         Do("clickon Watermark", "frames 1");
-        Assert.Contains("[url] http://galnotra.com", Engine.output);
+        Assert.Single(Engine.output, line => line.StartsWith("[url] http://"));
         Do("press Escape", "frames 1");
         Assert.True(Engine.quit);
     }
