@@ -100,9 +100,6 @@ public static class Scenes
 
         GameObject title = Text("Title", null, V(0, 6, 0), "BRICK BREAKER").gameObject;
         title.AddComponent<TextOutline>();
-        ScoreWobble wobble = title.AddComponent<ScoreWobble>();
-        wobble.degrees = 5;
-        wobble.speed = 2;
         MainMenu_BrickRotate orbit = Box("OrbitingBrick", null, V(-2, 5, 1), V(0.5f, 0.5f, 0.5f), solid: false).AddComponent<MainMenu_BrickRotate>();
         orbit.center = Empty("OrbitCenter", null, V(-3, 5, 1)).transform;
         orbit.axis = Vector3.forward;
@@ -233,6 +230,9 @@ public static class Scenes
         gc.LevelPosition_new = Empty("LevelPosition_new", null, V(0, 40, 0)).transform;
         gc.BrickPosition = gc.LevelPosition_current;
         gc.scoreGUI = Text("Score", board.transform, V(-3, 0, 0));
+        ScoreWobble wobble = gc.scoreGUI.gameObject.AddComponent<ScoreWobble>();
+        wobble.degrees = 5;
+        wobble.speed = 2;
         gc.roundGUI = Text("Round", board.transform, V(-1, 0, 0));
         gc.levelGUI = Text("Level", board.transform, V(1, 0, 0));
         gc.lifeGUI = Text("Lives", board.transform, V(3, 0, 0));

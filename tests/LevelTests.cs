@@ -294,11 +294,13 @@ public class LevelTests : Play
         Transform set = Obj("Bricks1(Clone)").transform;
         Transform orbit = set.GetChild(3), slide = set.GetChild(5);
         Vector3 orbitAt = orbit.position, slideAt = slide.position;
+        Quaternion wobble = Obj("Score").transform.rotation;
         Frames(30);
         Assert.Equal(set.GetChild(4), orbit.GetComponent<BrickRotate>().center);
         Assert.Equal(3f, (orbit.position - set.GetChild(4).position).magnitude, 2);
         Assert.NotEqual(orbitAt, orbit.position);
         Assert.True(slide.position.x > slideAt.x);
+        Assert.NotEqual(wobble, Obj("Score").transform.rotation);
     }
 
     [Fact]

@@ -170,12 +170,11 @@ public class MenuTests : Play
         Engine.Start(0);
         Frames(1);
         Vector3 slide = Obj("SlidingBrick").transform.position;
-        Quaternion spin = Obj("SpinningGem").transform.rotation, wobble = Obj("Title").transform.rotation;
+        Quaternion spin = Obj("SpinningGem").transform.rotation;
         Frames(30);
         Assert.Equal(2f, (Obj("OrbitingBrick").transform.position - Obj("OrbitCenter").transform.position).magnitude, 2);
         Assert.True(Obj("SlidingBrick").transform.position.x > slide.x);
         Assert.NotEqual(spin, Obj("SpinningGem").transform.rotation);
-        Assert.NotEqual(wobble, Obj("Title").transform.rotation);
         Assert.Equal(8, Obj("Title").transform.childCount);
         Assert.Equal("BRICK BREAKER", Obj("Title").transform.GetChild(7).GetComponent<TextMesh>().text);
     }
