@@ -183,7 +183,8 @@ public class MenuTouch : MonoBehaviour
 		foreach (Touch touch in Input.touches)
 		{
 			
-			// Touch selects on release, while the mouse selects on press.
+			// Touch selects on release, while the mouse selects on press; a press that a touch makes
+			// is left to the release.
 			if (touch.phase == TouchPhase.Ended) 
 			{
 				
@@ -202,7 +203,7 @@ public class MenuTouch : MonoBehaviour
 
 		// use mouse lookie if we are on a non-mobile device
 
-		if (Input.GetMouseButtonDown(0) ) {
+		if (Input.GetMouseButtonDown(0) && Input.touches.Length == 0) {
 
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			Debug.DrawRay (transform.position, Input.mousePosition, Color.green);

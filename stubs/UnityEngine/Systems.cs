@@ -78,8 +78,16 @@ namespace UnityEngine
             mouseDown = true;
         }
 
-        public static void SetTouch(TouchPhase phase, Vector2 position, Vector2 delta) =>
+        /// <summary>For the host: one touch for the next frame. As on a device, where Unity turns
+        /// touches into mouse presses by default, a touch that begins presses mouse button 0 there.</summary>
+        public static void SetTouch(TouchPhase phase, Vector2 position, Vector2 delta)
+        {
             touchList = new[] { new Touch { fingerId = 0, phase = phase, position = position, deltaPosition = delta } };
+            if (phase == TouchPhase.Began)
+            {
+                Click(position.x, position.y);
+            }
+        }
 
         internal static void EndFrame()
         {
