@@ -30,9 +30,9 @@ public class BrickSlide : MonoBehaviour {
 				// The step is moveDistance × speed × deltaTime, capped at moveDistance because
 				// Lerp clamps.
 				transform.position += Vector3.Lerp(Vector3.zero, new Vector3(moveDistance,0,0), speed * Time.deltaTime);
-				// Seconds are compared with distance. With moveDistance 2 and speed 1, a leg lasts
-				// 2 s at 2 units/s, covering 4 units.
-				if (elapsed >= moveDistance){
+				// A leg lasts 1/speed seconds, so it covers moveDistance. With moveDistance 2 and
+				// speed 1, a leg lasts 1 s at 2 units/s.
+				if (elapsed * speed >= 1){
 					direction = 1;
 					elapsed = 0;
 				}
@@ -42,7 +42,7 @@ public class BrickSlide : MonoBehaviour {
 			if (direction == 1){
 				elapsed = elapsed + Time.deltaTime;
 				transform.position += Vector3.Lerp(Vector3.zero, new Vector3(-moveDistance,0,0), speed * Time.deltaTime);
-				if (elapsed >= moveDistance){
+				if (elapsed * speed >= 1){
 					direction = 0;
 					elapsed = 0;
 				}
@@ -52,7 +52,7 @@ public class BrickSlide : MonoBehaviour {
 			if (direction == 0){
 				elapsed = elapsed + Time.deltaTime;
 				transform.position += Vector3.Lerp(Vector3.zero, new Vector3(0,moveDistance,0), speed * Time.deltaTime);
-				if (elapsed >= moveDistance){
+				if (elapsed * speed >= 1){
 					direction = 1;
 					elapsed = 0;
 				}
@@ -61,7 +61,7 @@ public class BrickSlide : MonoBehaviour {
 			if (direction == 1){
 				elapsed = elapsed + Time.deltaTime;
 				transform.position += Vector3.Lerp(Vector3.zero, new Vector3(0,-moveDistance,0), speed * Time.deltaTime);
-				if (elapsed >= moveDistance){
+				if (elapsed * speed >= 1){
 					direction = 0;
 					elapsed = 0;
 				}
@@ -71,7 +71,7 @@ public class BrickSlide : MonoBehaviour {
 			if (direction == 0){
 				elapsed = elapsed + Time.deltaTime;
 				transform.position += Vector3.Lerp(Vector3.zero, new Vector3(0,0,moveDistance), speed * Time.deltaTime);
-				if (elapsed >= moveDistance){
+				if (elapsed * speed >= 1){
 					direction = 1;
 					elapsed = 0;
 				}
@@ -80,7 +80,7 @@ public class BrickSlide : MonoBehaviour {
 			if (direction == 1){
 				elapsed = elapsed + Time.deltaTime;
 				transform.position += Vector3.Lerp(Vector3.zero, new Vector3(0,0,-moveDistance), speed * Time.deltaTime);
-				if (elapsed >= moveDistance){
+				if (elapsed * speed >= 1){
 					direction = 0;
 					elapsed = 0;
 				}

@@ -33,10 +33,9 @@ public class MainMenu_BrickSlide : MonoBehaviour {
                 elapsed += Time.deltaTime;
                 transform.position += Vector3.Lerp(Vector3.zero, new Vector3(moveDistance, 0, 0), speed * Time.deltaTime);
 
-                // elapsed counts seconds but is compared with moveDistance, so each leg lasts
-                // moveDistance seconds. It covers about speed * moveDistance squared, e.g. speed 1
-                // and moveDistance 2 give 4 units.
-                if (elapsed >= moveDistance)
+                // elapsed counts seconds, so each leg lasts 1/speed seconds and covers
+                // moveDistance, e.g. speed 1 and moveDistance 2 give 2 units.
+                if (elapsed * speed >= 1)
                 {
                     direction = 1;
                     elapsed = 0;
@@ -50,7 +49,7 @@ public class MainMenu_BrickSlide : MonoBehaviour {
             {
                 elapsed += Time.deltaTime;
                 transform.position += Vector3.Lerp(Vector3.zero, new Vector3(-moveDistance, 0, 0), speed * Time.deltaTime);
-                if (elapsed >= moveDistance)
+                if (elapsed * speed >= 1)
                 {
                     direction = 0;
                     elapsed = 0;
@@ -70,7 +69,7 @@ public class MainMenu_BrickSlide : MonoBehaviour {
                 elapsed += Time.deltaTime;
                 transform.position += Vector3.Lerp(Vector3.zero, new Vector3(0, moveDistance, 0), speed * Time.deltaTime);
 
-                if (elapsed >= moveDistance)
+                if (elapsed * speed >= 1)
                 {
                     direction = 1;
                     elapsed = 0;
@@ -82,7 +81,7 @@ public class MainMenu_BrickSlide : MonoBehaviour {
             {
                 elapsed += Time.deltaTime;
                 transform.position += Vector3.Lerp(Vector3.zero, new Vector3(0, -moveDistance, 0), speed * Time.deltaTime);
-                if (elapsed >= moveDistance)
+                if (elapsed * speed >= 1)
                 {
                     direction = 0;
                     elapsed = 0;
@@ -102,7 +101,7 @@ public class MainMenu_BrickSlide : MonoBehaviour {
                 elapsed += Time.deltaTime;
                 transform.position += Vector3.Lerp(Vector3.zero, new Vector3(0, 0, moveDistance), speed * Time.deltaTime);
 
-                if (elapsed >= moveDistance)
+                if (elapsed * speed >= 1)
                 {
                     direction = 1;
                     elapsed = 0;
@@ -114,7 +113,7 @@ public class MainMenu_BrickSlide : MonoBehaviour {
             {
                 elapsed += Time.deltaTime;
                 transform.position += Vector3.Lerp(Vector3.zero, new Vector3(0, 0, -moveDistance), speed * Time.deltaTime);
-                if (elapsed >= moveDistance)
+                if (elapsed * speed >= 1)
                 {
                     direction = 0;
                     elapsed = 0;

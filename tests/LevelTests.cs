@@ -295,12 +295,16 @@ public class LevelTests : Play
         Transform orbit = set.GetChild(3), slide = set.GetChild(5);
         Vector3 orbitAt = orbit.position, slideAt = slide.position;
         Quaternion wobble = Obj("Score").transform.rotation;
+        slide.GetComponent<BrickSlide>().speed = 2;
         Frames(30);
         Assert.Equal(set.GetChild(4), orbit.GetComponent<BrickRotate>().center);
         Assert.Equal(3f, (orbit.position - set.GetChild(4).position).magnitude, 2);
         Assert.NotEqual(orbitAt, orbit.position);
         Assert.True(slide.position.x > slideAt.x);
         Assert.NotEqual(wobble, Obj("Score").transform.rotation);
+        // A leg covers moveDistance whatever the speed: out and back in a second at speed 2.
+        Frames(30);
+        Assert.Equal(0f, slide.position.x - slideAt.x, 0.1f);
     }
 
     [Fact]

@@ -171,11 +171,14 @@ public class MenuTests : Play
         Frames(1);
         Vector3 slide = Obj("SlidingBrick").transform.position;
         Quaternion spin = Obj("SpinningGem").transform.rotation;
+        Obj("SlidingBrick").GetComponent<MainMenu_BrickSlide>().speed = 2;
         Frames(30);
         Assert.Equal(2f, (Obj("OrbitingBrick").transform.position - Obj("OrbitCenter").transform.position).magnitude, 2);
         Assert.True(Obj("SlidingBrick").transform.position.x > slide.x);
         Assert.NotEqual(spin, Obj("SpinningGem").transform.rotation);
         Assert.Equal(8, Obj("Title").transform.childCount);
         Assert.Equal("BRICK BREAKER", Obj("Title").transform.GetChild(7).GetComponent<TextMesh>().text);
+        Frames(30);
+        Assert.Equal(0f, Obj("SlidingBrick").transform.position.x - slide.x, 0.1f);
     }
 }
