@@ -4,6 +4,7 @@ public class World_Tilt : MonoBehaviour {
 
 		// Use this for initialization
 		void Start () {
+			Input.gyro.enabled = true;
 		}
 	
 		// Update is called once per frame

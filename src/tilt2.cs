@@ -3,6 +3,7 @@ using UnityEngine;
 public class tilt2 : MonoBehaviour {
 	// Use this for initialization 
 	void Start () { 
+		Input.gyro.enabled = true;
 	} 
 
 	// Update is called once per frame

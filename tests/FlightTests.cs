@@ -50,7 +50,7 @@ public class FlightTests : Play
         Assert.Equal(300f, Camera.main.transform.localEulerAngles.x, 2);
         Assert.True((Camera.main.transform.position - Obj("Ship").transform.position).magnitude < (cam - Vector3.zero).magnitude);
         Do("gyro 0.1 0 0.2 0.9747", "frames 5");
-        Assert.Equal(Input.gyro.attitude, Obj("World").transform.rotation);
+        Assert.Equal(new Quaternion(0.1f, 0, 0.2f, 0.9747f), Obj("World").transform.rotation);
         Assert.Equal(1f, Obj("Tilt").transform.rotation.eulerAngles.x, 2);
         Assert.Equal(0.5f, Obj("Tilt").transform.rotation.eulerAngles.z, 2);
         Frames(120);

@@ -28,9 +28,14 @@ namespace UnityEngine
         public TouchPhase phase;
     }
 
+    /// <summary>The host sets the device's attitude; a script reads it only once it has enabled the
+    /// gyro, as on a device where it starts off.</summary>
     public class Gyroscope
     {
-        public Quaternion attitude = Quaternion.identity;
+        Quaternion device = Quaternion.identity;
+        public bool enabled;
+
+        public Quaternion attitude { get => enabled ? device : Quaternion.identity; set => device = value; }
     }
 
     /// <summary>Holds what the host sets for the frame: keys and buttons by name, axes, mouse, touches, gyro.</summary>
