@@ -101,10 +101,12 @@ public class GazeMenu : MonoBehaviour {
             if (lastHitObject.tag == nextHitObject.tag) { return; } //Do nothing, keep looking on current bubble
             //if we hit something new *and* had previously seen something, we want to:
             ResetTimer(); //set the timer back to 0:00
-            lastHitObject.GetComponent<Renderer>().material  = oldMat; //un-highlight old
+            if (lastHitObject.tag == "GUI_MusicToggle") { lastHitObject.GetComponent<Renderer>().material.color = new Color(1f, 0f, 0.475f); }
+            else { lastHitObject.GetComponent<Renderer>().material  = oldMat; } //un-highlight old
             lastHitObject = nextHitObject; //make the newly hit object "the" last hit
             oldMat = lastHitObject.GetComponent<Renderer>().material;
-            lastHitObject.GetComponent<Renderer>().material = highlight_material; //highlight that new object
+            if (lastHitObject.tag == "GUI_MusicToggle") { lastHitObject.GetComponent<Renderer>().material.color = Color.green; }
+            else { lastHitObject.GetComponent<Renderer>().material = highlight_material; } //highlight that new object
             trackTimer = true; //turn the timer back on
         }
         else if (lastHitObject == null && nextHitObject != null)
