@@ -87,8 +87,9 @@ public class ballScript : MonoBehaviour
 	void Update()
 	{
 	
-		//Check if gameController has Game Over flag, if so hide and remove the ball
-		if (gameController.isGameOver)
+		//Check if gameController has Game Over flag, if so hide and remove the ball (the one playing
+		//the death animation removes itself when it ends)
+		if (gameController.isGameOver && !death_hit)
 		{
 			GetComponent<Collider>().enabled = false;
 			GetComponent<Renderer>().enabled = false;
@@ -307,16 +308,18 @@ public class ballScript : MonoBehaviour
 		if (col.gameObject.CompareTag("DeathField")){
 			minAngleCount = 0;
 			gameController.removeBall();
-			Destroy(gameObject,2);
+			if (gameController.getLives() > 0) { Destroy(gameObject,2); }
 			GetComponent<Collider>().enabled = false;
 			GetComponent<Renderer>().enabled = false;
 			GetComponent<Rigidbody>().velocity = Vector3.zero;
 			StartCoroutine(shakeCamera ());
 			StartCoroutine(Confetti ());
 			// With no lives left the method returns here, so neither the bounce sound nor the
-			// bounce check runs. Otherwise a death-field hit falls through to both.
+			// bounce check runs, and the ball stays until DeathAnim ends. Otherwise a death-field
+			// hit falls through to both.
 			if  (gameController.getLives() <= 0)
 			{
+				death_hit = true;
 				StartCoroutine(DeathAnim ());
 				return;
 			}
