@@ -280,10 +280,9 @@ public class ballScript : MonoBehaviour
 			if (number == 0)
 			{
 				dropCoin(col);
+				// Only the coin moves the score, so only it can land on the life interval.
+				oneup_check ();
 			}
-		
-			// Runs after dropCoin so the coin's 5 points are counted by the life check.
-			oneup_check ();
 
             int powerupCheck;
 

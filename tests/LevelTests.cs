@@ -61,6 +61,14 @@ public class LevelTests : Play
     [Fact]
     public void ABrickHitRemovesTheBrickAndPaysACoinALifeAndAPowerUp()
     {
+        // Only a coin moves the score onto the interval: from 0, a hit with or without one pays
+        // no life (a hit drops no coin two times in three, so five games show it).
+        for (int game = 0; game < 5; game++)
+        {
+            Engine.Start(1);
+            Until(() => Printed("[audio] Brick"));
+            Assert.Equal("5", Text("Lives"));
+        }
         Engine.Start(1);
         Ball.brickDeath = new[] { Ball.brickDeath[0] };
         Frames(1);
