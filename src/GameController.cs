@@ -79,7 +79,7 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetInt("temp_score", last_score);
         score_counter(last_score);
         round_counter(last_round);
-        level_counter(last_level);
+        level_counter(last_bricks);
 
         // The saved life count is used only while resuming and only if above zero. Otherwise the
         // inspector value of lives stands.

@@ -44,7 +44,7 @@ public class GameController_TRAIL : MonoBehaviour
         PlayerPrefs.SetInt("temp_score", 0);
         score_counter(last_score);
         round_counter(last_round);
-        level_counter(last_level);
+        level_counter(last_bricks);
 
         //Initiate Level
         GameObject CurrentRoom = (GameObject)Instantiate(Rooms[last_level], LevelPosition_current.position, Quaternion.identity);
