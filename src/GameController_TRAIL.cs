@@ -41,7 +41,7 @@ public class GameController_TRAIL : MonoBehaviour
         last_round = PlayerPrefs.GetInt("last_round");
         last_score = PlayerPrefs.GetInt("last_score");
 
-        PlayerPrefs.SetInt("temp_score", 0);
+        PlayerPrefs.SetInt("temp_score", last_score);
         score_counter(last_score);
         round_counter(last_round);
         level_counter(last_bricks);
