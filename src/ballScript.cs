@@ -159,6 +159,11 @@ public class ballScript : MonoBehaviour
 		
 		GetComponent<Renderer>().enabled = false;
 		
+		// The ball waits at rest at its launch point, inside the bounds Update checks, so one
+		// trip out of bounds sets it up once.
+		GetComponent<Rigidbody>().velocity = Vector3.zero;
+		transform.position = new Vector3(0,9,0);
+		
 		Invoke("launchBall", 1);
 	}
 	
