@@ -470,7 +470,7 @@ public class MenuTouch : MonoBehaviour
 
         if (debug_on_pref == 0)
         {
-            GameObject go = Instantiate(debug) as GameObject;
+            Instantiate(debug);
             //prefs show on
             PlayerPrefs.SetInt("debug_on", 1);
             debug_on_pref = PlayerPrefs.GetInt("debug_on");
