@@ -22,6 +22,10 @@ public static class Program
         }
     }
 
+    /// <summary>The object of that name, an active one first.</summary>
+    public static GameObject Named(string name) =>
+        Engine.objects.OrderBy(g => !g.activeInHierarchy).FirstOrDefault(g => g.name == name);
+
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
     public static void Run(string line)
@@ -29,8 +33,8 @@ public static class Program
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string name = line.Substring(w[0].Length).Trim();
         bool aims = w[0] == "clickon" || w[0] == "look";
-        GameObject target = Engine.objects.OrderBy(g => !g.activeInHierarchy).FirstOrDefault(g => g.name == name && (!aims || g.activeInHierarchy));
-        if (target == null && (aims || w[0] == "show"))
+        GameObject target = Named(name);
+        if ((target == null || aims && !target.activeInHierarchy) && (aims || w[0] == "show"))
         {
             Console.WriteLine("no object named " + name);
             return;

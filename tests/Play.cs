@@ -67,8 +67,7 @@ public abstract class Play : IDisposable
 
     protected static int Count(string text) => Engine.output.Count(line => line.Contains(text));
 
-    protected static GameObject Obj(string name) =>
-        Engine.objects.OrderBy(g => !g.activeInHierarchy).FirstOrDefault(g => g.name == name);
+    protected static GameObject Obj(string name) => Program.Named(name);
 
     protected static string Text(string name) => Obj(name).GetComponent<TextMesh>().text;
 
